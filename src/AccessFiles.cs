@@ -108,8 +108,8 @@ namespace UniversalMapper_05
             OleDbCommand AccessCommand = new OleDbCommand(sqlcommand, AccessCon);
             OleDbDataAdapter AccessDataAdaptor = new OleDbDataAdapter(AccessCommand);
             AccessCon.Open();
-            AccessDataAdaptor.Fill(AccessDataSet, accessTablename);
-            AccessCon.Close();
+            try { AccessDataAdaptor.Fill(AccessDataSet, accessTablename); }
+            finally { AccessCon.Close(); }
             return AccessDataSet;
         }
 
@@ -129,8 +129,8 @@ namespace UniversalMapper_05
             OleDbCommand AccessCommand = new OleDbCommand(sqlcommand, AccessCon);
             OleDbDataAdapter AccessDataAdaptor = new OleDbDataAdapter(AccessCommand);
             AccessCon.Open();
-            AccessDataAdaptor.Fill(AccessDataSet, accessTablename);
-            AccessCon.Close();
+            try { AccessDataAdaptor.Fill(AccessDataSet, accessTablename); }
+            finally { AccessCon.Close(); }
             return AccessDataSet;
         }
 
@@ -149,8 +149,8 @@ namespace UniversalMapper_05
             OleDbCommand AccessCommand = new OleDbCommand(sqlcommand, AccessCon);
             OleDbDataAdapter AccessDataAdaptor = new OleDbDataAdapter(AccessCommand);
             AccessCon.Open();
-            AccessDataAdaptor.Fill(AccessDataSet, accessTablename);
-            AccessCon.Close();
+            try { AccessDataAdaptor.Fill(AccessDataSet, accessTablename); }
+            finally { AccessCon.Close(); }
             return AccessDataSet;
         }
 
@@ -172,8 +172,8 @@ namespace UniversalMapper_05
             OleDbCommand AccessCommand = new OleDbCommand(sqlcommand, AccessCon);
             OleDbDataAdapter AccessDataAdaptor = new OleDbDataAdapter(AccessCommand);
             AccessCon.Open();
-            AccessDataAdaptor.Fill(AccessDataSet, accessTablename);
-            AccessCon.Close();
+            try { AccessDataAdaptor.Fill(AccessDataSet, accessTablename); }
+            finally { AccessCon.Close(); }
             return AccessDataSet;
         }
 
@@ -279,8 +279,8 @@ namespace UniversalMapper_05
             AccessCon.Close();
 
             // The name check runs before CREATE TABLE, so an existing table is left untouched and
-            // nothing is inserted.
-            if (ns.Contains(outtableName))
+            // nothing is inserted. Case is ignored, as Jet ignores it in table names.
+            if (ns.Cast<string>().Any(name => string.Equals(name, outtableName, StringComparison.OrdinalIgnoreCase)))
             {
                 System.Windows.MessageBox.Show("This Table Name Already Exists in the Database, please select another.");
                 return;
@@ -294,8 +294,8 @@ namespace UniversalMapper_05
             // Every column is created as Text, so the XML values are stored as strings regardless
             // of content.
             mycommand.CommandText = "CREATE TABLE " + outtableName + " (" + newFields + " )";
-            mycommand.ExecuteNonQuery();
-            mycommand.Connection.Close();
+            try { mycommand.ExecuteNonQuery(); }
+            finally { mycommand.Connection.Close(); }
             mycommand.Dispose();
             AccessCon.Close();
 
@@ -323,8 +323,8 @@ namespace UniversalMapper_05
                     mycommand2.Parameters.AddWithValue(pStr, pVars);
 
                 }
-                mycommand2.ExecuteNonQuery();
-                mycommand2.Connection.Close();
+                try { mycommand2.ExecuteNonQuery(); }
+                finally { mycommand2.Connection.Close(); }
                 mycommand2.Dispose();
                 AccessCon.Close();
             }

@@ -40,6 +40,10 @@ namespace UniversalMapper_05
         {
             AccessFiles af = new AccessFiles();
             String accessbase = textBox1.Text;
+            if (comboBox1.SelectedItem == null)
+            {
+                return;
+            }
             String s1 = comboBox1.SelectedItem.ToString();
             ArrayList atl2 = new ArrayList();
             atl2 = af.GetFieldName(accessbase, s1);

@@ -46,8 +46,11 @@ namespace UniversalMapper_05 {
         private void OpenDB2(object sender, RoutedEventArgs e) {
             AccessFiles openaccess = new AccessFiles();
             string mdbdataname = textBox6.Text;
-            // SelectedItem is null until Display Tables has filled the combo box, so ToString
-            // would throw.
+            // SelectedItem is null until Display Tables has filled the combo box, and then there
+            // is no table to show fields of.
+            if (comboBox5.SelectedItem == null) {
+                return;
+            }
             string mdbtablename = comboBox5.SelectedItem.ToString();
             ArrayList fieldNames = new ArrayList();
             fieldNames = openaccess.GetFieldName(mdbdataname, mdbtablename);

@@ -109,11 +109,13 @@ namespace UniversalMapper_05
 				if (ind > -1)
 				{
 					string res = listBox1.SelectedValue.ToString();
-					string oid = tableValues[res].ToString();
+					// After an earlier LoadSets tableValues holds no views, so oid is then empty.
+					string oid = System.Convert.ToString(tableValues[res]);
 					VadsData VD = new VadsData();
-					// Both lists are refilled in place, so afterwards tableValues holds only the
+					// tableNames is replaced, so the left list keeps its views and the right list is
+					// redrawn. tableValues is refilled in place, so afterwards it holds only the
 					// value sets of this view or group, and SelectSets looks names up among those.
-					tableNames.Clear();
+					tableNames = new ArrayList();
 					tableValues.Clear();
 					// The set is passed by its display name, not by its identifier.
 					VD.ValueSetsfromViews(res,SetType,tableNames,tableValues);

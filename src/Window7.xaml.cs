@@ -313,9 +313,10 @@ namespace UniversalMapper_05
 					
 					if(!(s.Equals(""))){
 						ArrayList a1 = new ArrayList();
-						// Cleared before the call so names from an earlier search cannot resolve
-						// to codes after the list changes.
+						// The lookup and the list are cleared before the call so names from an
+						// earlier search cannot resolve to codes, nor stay listed if it fails.
 						vadslookup.Clear();
+						vadsList.ItemsSource = null;
 						VadsData vi1 = new VadsData();
 						vi1.CodesetData(name, tt, s, a1, vadslookup);
 						vadsList.ItemsSource = a1;

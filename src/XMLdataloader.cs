@@ -34,6 +34,7 @@ namespace UniversalMapper_05 {
             // Load continues from the reader's current position, after this first Read.
             newxmlfile.Read();
             doc.Load(newxmlfile);
+            newxmlfile.Close();
             return doc;
         }
 
@@ -58,6 +59,7 @@ namespace UniversalMapper_05 {
             newxmlfile.XmlResolver = null;
             newxmlfile.Read();
             doc.Load(newxmlfile);
+            newxmlfile.Close();
             XmlNodeReader resultreader = new XmlNodeReader(doc);
             DataSet resultdata = new DataSet();
             resultdata.ReadXml(resultreader);
@@ -71,6 +73,7 @@ namespace UniversalMapper_05 {
             ArrayList newarray = new ArrayList();
             newxmlfile.Read();
             doc.Load(newxmlfile);
+            newxmlfile.Close();
             XmlNodeList newnodes = doc.GetElementsByTagName(elementname);
             foreach (XmlNode newnode in newnodes) {
                 // Empty elements are skipped, so the count returned can be lower than the number
@@ -125,11 +128,12 @@ namespace UniversalMapper_05 {
         public string ReturnsearchedXMLNo(string newfile, string nodename, string elementname, string elementno, string elementvalue) {
             string resultstring = "";
             XElement newnodes = XElement.Load(newfile);
-            // Each nodename element must contain both child elements, or Value throws on null.
+            // An empty cell is written as a missing element: a node without elementname never
+            // matches, and one without elementno gives an empty string.
             IEnumerable<string> modifieditems =
                 from newitem in ((IEnumerable)newnodes.Descendants(nodename)).OfType<XElement>()
-                where newitem.Element(elementname).Value == elementvalue
-                select newitem.Element(elementno).Value;
+                where newitem.Element(elementname)?.Value == elementvalue
+                select newitem.Element(elementno)?.Value ?? "";
             // When several nodes match, the last one wins; when none match, the result is an empty
             // string.
             foreach (string resultitem in modifieditems) {
@@ -142,15 +146,16 @@ namespace UniversalMapper_05 {
             XElement newnodes = XElement.Load(localXMLfile);
 
             // Stored lclcd values are trimmed at the end but lclcdValue is not, so a caller
-            // passing trailing spaces gets no match.
+            // passing trailing spaces gets no match. A row without lclcd (an empty cell) never
+            // matches.
             var Codesetname = from el in newnodes.Descendants(nodename)
-                              where el.Element("lclcd").Value.TrimEnd() == lclcdValue
+                              where el.Element("lclcd")?.Value.TrimEnd() == lclcdValue
                               select el.Element("Codesetname");
             var Codesetno = from el in newnodes.Descendants(nodename)
-                            where el.Element("lclcd").Value.TrimEnd() == lclcdValue
+                            where el.Element("lclcd")?.Value.TrimEnd() == lclcdValue
                             select el.Element("Codesetno");
             var Mapped = from el in newnodes.Descendants(nodename)
-                         where el.Element("lclcd").Value.TrimEnd() == lclcdValue
+                         where el.Element("lclcd")?.Value.TrimEnd() == lclcdValue
                          select el.Element("lclcd");
 
             // The queries are lazy and each re-runs here. Setting the Mapped attribute last leaves

@@ -24,12 +24,17 @@ namespace UniversalMapper_05.Tests
                 "<Table><Test>FLU A</Test><lclcd Mapped=\"0\">FLU A  </lclcd><Codesetname> </Codesetname><Codesetno> </Codesetno></Table>" +
                 "<Table><Test>MEASLES</Test><lclcd Mapped=\"0\">MEASLES</lclcd><Codesetname> </Codesetname><Codesetno> </Codesetno></Table>" +
                 "<Table><Test>TB</Test><lclcd Mapped=\"1\">TB</lclcd><Codesetname>Tuberculosis</Codesetname><Codesetno>300</Codesetno></Table>" +
+                // An empty cell in the chosen column: the export writes no lclcd for that row.
+                "<Table><Codesetname> </Codesetname><Codesetno> </Codesetno></Table>" +
                 "</NewDataSet>");
             File.WriteAllText(standardStore,
                 "<NewDataSet>" +
                 "<Table><codesetno>100</codesetno><codesetnoalt>NONE</codesetnoalt><codesetname>Influenza A virus antigen</codesetname><codesetdesc>NONE</codesetdesc></Table>" +
                 "<Table><codesetno>110</codesetno><codesetnoalt>NONE</codesetnoalt><codesetname>Influenza B virus antigen</codesetname><codesetdesc>NONE</codesetdesc></Table>" +
                 "<Table><codesetno>200</codesetno><codesetnoalt>NONE</codesetnoalt><codesetname>Measles virus antibody</codesetname><codesetdesc>NONE</codesetdesc></Table>" +
+                // Rows with an empty name cell and with an empty code cell.
+                "<Table><codesetno>900</codesetno><codesetnoalt>NONE</codesetnoalt><codesetdesc>NONE</codesetdesc></Table>" +
+                "<Table><codesetnoalt>NONE</codesetnoalt><codesetname>Rubella virus antibody</codesetname><codesetdesc>NONE</codesetdesc></Table>" +
                 "</NewDataSet>");
         }
 
@@ -68,6 +73,7 @@ namespace UniversalMapper_05.Tests
         {
             Assert.Equal("200", loader.ReturnsearchedXMLNo(standardStore, "Table", "codesetname", "codesetno", "Measles virus antibody"));
             Assert.Equal("", loader.ReturnsearchedXMLNo(standardStore, "Table", "codesetname", "codesetno", "Measles"));
+            Assert.Equal("", loader.ReturnsearchedXMLNo(standardStore, "Table", "codesetname", "codesetno", "Rubella virus antibody"));
         }
 
         [Fact]
