@@ -29,33 +29,33 @@ namespace UniversalMapper_05
 
         private void CreateStandard(object sender, RoutedEventArgs e)
         {
-            Window3 neww = new Window3();
-            neww.Show();
+            Window3 newwin = new Window3();
+            newwin.Show();
         }
 
 
         private void UseVads(object sender, RoutedEventArgs e)
         {
-            Window5 neww = new Window5();
-            neww.Show();
+            Window5 newwin = new Window5();
+            newwin.Show();
         }
 
         private void ChooseData(object sender, RoutedEventArgs e)
         {
-            Window6 newww = new Window6();
-            newww.Show();
+            Window6 newwin = new Window6();
+            newwin.Show();
         }
 
         private void MapData(object sender, RoutedEventArgs e)
         {
-            Window7 newwwwi = new Window7();
-            newwwwi.Show();
+            Window7 newwin = new Window7();
+            newwin.Show();
         }
 
         private void ExportData(object sender, RoutedEventArgs e)
         {
-            Window8 newwwwia = new Window8();
-            newwwwia.Show();
+            Window8 newwin = new Window8();
+            newwin.Show();
         }
 
 
