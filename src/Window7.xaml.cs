@@ -11,7 +11,6 @@ namespace UniversalMapper_05
 	{
 		private ArrayList Localunmapped = new ArrayList();
 		private App app = (App) App.Current;
-		private SourceData sourceInfo = new SourceData();
 		private Hashtable vadslookup = new Hashtable();
 		private ArrayList MatchList = new ArrayList();
 		private System.Collections.Hashtable TripletCode = new Hashtable();
@@ -88,10 +87,9 @@ namespace UniversalMapper_05
                 if (FilePath != null && FilePath != "")
                 {
                     String search = localValue.Text;
-                    ArrayList NewRecord = new ArrayList();
                     XMLdataloader myDataloader = new XMLdataloader();
                     String columnname1 = "codesetname";
-                    NewRecord = myDataloader.ReturnsearchedXML(FilePath, columnname1, search);
+                    ArrayList NewRecord = myDataloader.ReturnsearchedXML(FilePath, columnname1, search);
                     SearchResult2.ItemsSource = NewRecord;
                 } 
 
@@ -108,10 +106,9 @@ namespace UniversalMapper_05
 		/// </summary>
 		private void RemoveAdd(object sender, RoutedEventArgs e)
 		{
-			Boolean a = localValue.Text.Equals("");
-			if(!a)
+			if(!localValue.Text.Equals(""))
 			{
-				String ss = localValue.Text.ToString();
+				String ss = localValue.Text;
 				Localunmapped.Add(ss);
 				loadBox.ItemsSource = null;
 				loadBox.ItemsSource = Localunmapped;
@@ -138,13 +135,11 @@ namespace UniversalMapper_05
                 {
                     //Search String
                     String s1 = "(?=.*" + sourceString1.Text + ")(?=.*" + sourceString2.Text + ")" + "(?=.*" + sourceString3.Text + ")";
-                    ArrayList NewRecord = new ArrayList();
                     XMLdataloader myDataloader = new XMLdataloader();
                     String columnname1 = "codesetname";
-                    NewRecord = myDataloader.ReturnsearchedXML(FilePath, columnname1, s1);
+                    ArrayList NewRecord = myDataloader.ReturnsearchedXML(FilePath, columnname1, s1);
                     SearchResult1.ItemsSource = NewRecord;
                     myDataloader.Dispose();
-                    NewRecord = null;
                 }
                 catch
                 {
@@ -173,10 +168,9 @@ namespace UniversalMapper_05
                 {
                     //Search String
                     String s1 = localValue.Text;
-                    ArrayList NewRecord = new ArrayList();
                     XMLdataloader myDataloader = new XMLdataloader();
                     String columnname1 = "codesetname";
-                    NewRecord = myDataloader.ReturnsearchedXML(FilePath, columnname1, s1);
+                    ArrayList NewRecord = myDataloader.ReturnsearchedXML(FilePath, columnname1, s1);
                     SearchResult2.ItemsSource = NewRecord;
                 }
                 catch
@@ -303,9 +297,9 @@ namespace UniversalMapper_05
 		
 		private void VadsMatch(object sender, RoutedEventArgs e)
 		{
-            String name = app.Sources.Vadsoid;
-            String tt = app.Sources.GlblSetType;
-            if(name != null && name != "" )
+            String oid = app.Sources.Vadsoid;
+            String setType = app.Sources.GlblSetType;
+            if(oid != null && oid != "" )
 			{
 				try
 				{
@@ -318,7 +312,7 @@ namespace UniversalMapper_05
 						vadslookup.Clear();
 						vadsList.ItemsSource = null;
 						VadsData vi1 = new VadsData();
-						vi1.CodesetData(name, tt, s, a1, vadslookup);
+						vi1.CodesetData(oid, setType, s, a1, vadslookup);
 						vadsList.ItemsSource = a1;
 					}
 				}
@@ -328,7 +322,7 @@ namespace UniversalMapper_05
 				}
 			}
 
-            if (name == null || name == "")
+            if (oid == null || oid == "")
             {
                 MessageBox.Show("Please Select a VADS Data Store");
 			}
@@ -343,7 +337,7 @@ namespace UniversalMapper_05
 			{
 				// The text " ->" marks the end of the local value in this line. RemoveMatch cuts
 				// the line there, so a local value that itself contains " ->" would be cut short.
-				String s =localValue.Text.ToString()+" -> "+"Name="+TripletName[localValue.Text.ToString()]+", "+"Code="+TripletCode[localValue.Text.ToString()];
+				String s =localValue.Text+" -> "+"Name="+TripletName[localValue.Text]+", "+"Code="+TripletCode[localValue.Text];
 				MatchList.Add(s);
 				matchBox.ItemsSource = null;
 				matchBox.ItemsSource = MatchList;
@@ -366,7 +360,7 @@ namespace UniversalMapper_05
 				ValueTriplet NoTriplet = new ValueTriplet();
 				NoTriplet.AddTriplet(TripletCode ,TripletName ,localValue.Text, s2, name1);
 				
-				String s =localValue.Text.ToString()+" -> "+"Name="+TripletName[localValue.Text.ToString()]+", "+"Code="+TripletCode[localValue.Text.ToString()];
+				String s =localValue.Text+" -> "+"Name="+TripletName[localValue.Text]+", "+"Code="+TripletCode[localValue.Text];
 				MatchList.Add(s);
 				matchBox.ItemsSource = null;
 				matchBox.ItemsSource = MatchList;
@@ -418,14 +412,14 @@ namespace UniversalMapper_05
 			try
 			{
                 XMLdataloader updateLocal = new XMLdataloader();
-				foreach (string song in TripletName.Keys)
+				foreach (string localCode in TripletName.Keys)
 				{
-					String name1 = TripletName[song].ToString();
-                    String s2 = TripletCode[song].ToString();
+					String name1 = TripletName[localCode].ToString();
+                    String s2 = TripletCode[localCode].ToString();
                     String colAttr = "Table";
                     String FilePath = app.Sources.Unmappedvaluedb;
 					if(name1 != "NONE"){
-                        updateLocal.UpdateMappingXML(FilePath, colAttr, song, name1, s2);
+                        updateLocal.UpdateMappingXML(FilePath, colAttr, localCode, name1, s2);
 					}
 				
 
