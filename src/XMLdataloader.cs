@@ -93,7 +93,7 @@ namespace UniversalMapper_05 {
             XElement newnodes;
             newnodes = XElement.Load(newfile);
             IEnumerable<string> modifieditems =
-                from newitem in ((IEnumerable)newnodes.Descendants(elementname)).OfType<XElement>()
+                from newitem in newnodes.Descendants(elementname)
                 where newitem.Attribute(critfield).Value == critvalue
                 select newitem.Value;
             ArrayList newarray = new ArrayList();
@@ -105,16 +105,14 @@ namespace UniversalMapper_05 {
 
         public ArrayList ReturnsearchedXML(string newfile, string elementname, string pattern) {
             XElement newnodes;
-            string newpattern;
-            newpattern = pattern;
             // The pattern is used as a regular expression; literal special characters must be
             // escaped by the caller, and an invalid pattern throws ArgumentException.
             System.Text.RegularExpressions.Regex reSearch =
-                new System.Text.RegularExpressions.Regex((newpattern),
+                new System.Text.RegularExpressions.Regex(pattern,
                System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             newnodes = XElement.Load(newfile);
             IEnumerable<string> modifieditems =
-                from newitem in ((IEnumerable)newnodes.Descendants(elementname)).OfType<XElement>()
+                from newitem in newnodes.Descendants(elementname)
                 where reSearch.IsMatch(newitem.Value)
                 select newitem.Value;
 
@@ -131,7 +129,7 @@ namespace UniversalMapper_05 {
             // An empty cell is written as a missing element: a node without elementname never
             // matches, and one without elementno gives an empty string.
             IEnumerable<string> modifieditems =
-                from newitem in ((IEnumerable)newnodes.Descendants(nodename)).OfType<XElement>()
+                from newitem in newnodes.Descendants(nodename)
                 where newitem.Element(elementname)?.Value == elementvalue
                 select newitem.Element(elementno)?.Value ?? "";
             // When several nodes match, the last one wins; when none match, the result is an empty
