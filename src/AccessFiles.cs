@@ -23,8 +23,7 @@ namespace UniversalMapper_05
             dlg.DefaultExt = "." + extn; /* Required file extension */
             // Builds a filter such as "mdb documents (.mdb)|*.mdb", so only files of the requested
             // extension are listed.
-            string xx = extn.ToString() + " documents (." + extn.ToString() + ")|*." + extn.ToString() + ""; /* Optional file extensions */
-            dlg.Filter = xx;
+            dlg.Filter = extn + " documents (." + extn + ")|*." + extn; /* Optional file extensions */
 
             /* Show open file dialog box */
             Nullable<bool> result = dlg.ShowDialog();
@@ -46,11 +45,10 @@ namespace UniversalMapper_05
             OleDbConnection AccessCon = new OleDbConnection();
             AccessCon.ConnectionString = strconnection;
             AccessCon.Open();
-            OleDbConnection Conn1 = AccessCon;
 
             // The restriction array is catalog, schema, table, type. Asking for type "TABLE"
             // leaves out system tables and views.
-            DataTable dtSchema = Conn1.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
+            DataTable dtSchema = AccessCon.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
 
             ArrayList ns = new ArrayList();
             DataTableReader dtreader = dtSchema.CreateDataReader();
@@ -71,10 +69,9 @@ namespace UniversalMapper_05
             OleDbConnection AccessCon = new OleDbConnection();
             AccessCon.ConnectionString = strconnection;
             AccessCon.Open();
-            OleDbConnection Conn1 = AccessCon;
 
             // Restricting the third slot to one table name returns only that table's columns.
-            DataTable dtSchema = Conn1.GetOleDbSchemaTable(OleDbSchemaGuid.Columns, new object[] { null, null, accessTablename, null });
+            DataTable dtSchema = AccessCon.GetOleDbSchemaTable(OleDbSchemaGuid.Columns, new object[] { null, null, accessTablename, null });
 
             ArrayList ns = new ArrayList();
             DataTableReader dtreader = dtSchema.CreateDataReader();
@@ -194,9 +191,9 @@ namespace UniversalMapper_05
             // assigned by position, so every record must list all fields in this same order.
             var tableFields = (from el in xmlData.Element(inputNode).Descendants() select el.Name.ToString()).Distinct();
 
-            string newFields = "";
-            string newFields2 = "";  /* used to build string for inserting data - multiple extra commas wasn't working */
-            string newFields3 = "";
+            string fieldDefinitions = "";
+            string fieldList = "";  /* used to build string for inserting data - multiple extra commas wasn't working */
+            string parameterList = "";
             ArrayList fieldnames = new ArrayList();
 
             // Starts at -1 so that after the loop it equals the field count minus one, the highest
@@ -204,11 +201,11 @@ namespace UniversalMapper_05
             int cols_num = -1;
             foreach (var ds in tableFields)
             {
-                newFields = newFields + ds + " Text, ";
-                newFields2 = newFields2 + ds + ", ";
+                fieldDefinitions = fieldDefinitions + ds + " Text, ";
+                fieldList = fieldList + ds + ", ";
                 // OLE DB parameters are matched by position, not name. The order here must match
-                // the order of the field list in newFields2.
-                newFields3 = newFields3 + "@" + ds + ", ";  /* Needed for parameters used to add values */
+                // the order of fieldList.
+                parameterList = parameterList + "@" + ds + ", ";  /* Needed for parameters used to add values */
                 fieldnames.Add(ds);
                 cols_num = cols_num + 1;
             }
@@ -231,7 +228,7 @@ namespace UniversalMapper_05
                 rw.Add(addData);
                 // This is ijk modulo the field count. With 3 fields, cols_num is 2, so values 0, 1
                 // and 2 fill one row, which is emitted at ijk 2, and values 3 to 5 fill the next.
-                cycle = ijk - (cols_num + 1) * (ijk / (cols_num + 1));
+                cycle = ijk % (cols_num + 1);
 
                 // A row is added only once a full set of values has arrived. A trailing group
                 // shorter than the field count never becomes a row.
@@ -256,18 +253,17 @@ namespace UniversalMapper_05
             char[] delimiters = new char[] { ',', ' ' };
             // Each builder ends with ", ", so trimming commas and spaces removes the final
             // separator.
-            newFields = newFields.TrimEnd(delimiters);
-            newFields2 = newFields2.TrimEnd(delimiters);
-            newFields3 = newFields3.TrimEnd(delimiters);
+            fieldDefinitions = fieldDefinitions.TrimEnd(delimiters);
+            fieldList = fieldList.TrimEnd(delimiters);
+            parameterList = parameterList.TrimEnd(delimiters);
 
             string strconnection = "Provider=Microsoft.Jet.OLEDB.4.0; Data Source=" + accessFilename + ";User Id=admin; Password=;";
             OleDbConnection AccessCon = new OleDbConnection();
             AccessCon.ConnectionString = strconnection;
 
             AccessCon.Open();
-            OleDbConnection Conn1 = AccessCon;
 
-            DataTable dtSchema = Conn1.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
+            DataTable dtSchema = AccessCon.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
 
             ArrayList ns = new ArrayList();
             DataTableReader dtreader = dtSchema.CreateDataReader();
@@ -293,7 +289,7 @@ namespace UniversalMapper_05
             mycommand.Connection = AccessCon;
             // Every column is created as Text, so the XML values are stored as strings regardless
             // of content.
-            mycommand.CommandText = "CREATE TABLE " + outtableName + " (" + newFields + " )";
+            mycommand.CommandText = "CREATE TABLE " + outtableName + " (" + fieldDefinitions + " )";
             try { mycommand.ExecuteNonQuery(); }
             finally { mycommand.Connection.Close(); }
             mycommand.Dispose();
@@ -301,7 +297,7 @@ namespace UniversalMapper_05
 
             /* populate Table from Data table */
 
-            string insertstr = "INSERT INTO " + outtableName + " (" + newFields2 + " ) VALUES (" + newFields3 + " )";
+            string insertstr = "INSERT INTO " + outtableName + " (" + fieldList + " ) VALUES (" + parameterList + " )";
 
             int colcount = mydata.Columns.Count;
             string pStr = "";
