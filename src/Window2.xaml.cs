@@ -28,9 +28,8 @@ namespace UniversalMapper_05
 		{
             AccessFiles af = new AccessFiles();
             String accessbase = textBox1.Text;
-            ArrayList atl = new ArrayList();
-            atl = af.GetTableNames(accessbase);
-            comboBox1.ItemsSource = atl;
+            ArrayList tableNames = af.GetTableNames(accessbase);
+            comboBox1.ItemsSource = tableNames;
 			// Selecting the first table means the Show Fields button has a selected item to read.
 			comboBox1.SelectedIndex = 0;
 
@@ -45,9 +44,8 @@ namespace UniversalMapper_05
                 return;
             }
             String s1 = comboBox1.SelectedItem.ToString();
-            ArrayList atl2 = new ArrayList();
-            atl2 = af.GetFieldName(accessbase, s1);
-			listBox3.ItemsSource = atl2;
+            ArrayList fieldNames = af.GetFieldName(accessbase, s1);
+			listBox3.ItemsSource = fieldNames;
 			listBox3.SelectedIndex = 0;
 		}
 		private void Col1Click(object sender, RoutedEventArgs e)

@@ -30,11 +30,10 @@ namespace UniversalMapper_05 {
         /// Retrieve tablenames from Access datafile and display in combobox
         /// </summary>
 
-        private void DB2Display(object sender, RoutedEventArgs dbe) {
+        private void DB2Display(object sender, RoutedEventArgs e) {
             AccessFiles dbnames = new AccessFiles();
             string mdbdataname = textBox6.Text;
-            ArrayList tabNames = new ArrayList();
-            tabNames = dbnames.GetTableNames(mdbdataname);
+            ArrayList tabNames = dbnames.GetTableNames(mdbdataname);
             comboBox5.ItemsSource = tabNames;
             comboBox5.SelectedIndex = 0;
         }
@@ -52,8 +51,7 @@ namespace UniversalMapper_05 {
                 return;
             }
             string mdbtablename = comboBox5.SelectedItem.ToString();
-            ArrayList fieldNames = new ArrayList();
-            fieldNames = openaccess.GetFieldName(mdbdataname, mdbtablename);
+            ArrayList fieldNames = openaccess.GetFieldName(mdbdataname, mdbtablename);
             listBox2.ItemsSource = fieldNames;
             listBox2.SelectedIndex = 0;
         }
@@ -120,24 +118,24 @@ namespace UniversalMapper_05 {
             // Only Codeset 1 is required; Codesets 2 to 4 may be left empty.
             if (!textBox5.Text.Equals("") & !textBox5.Text.Equals(null)) {
                 string source = textBox6.Text; // Access data file
-                string lclcodesetfile = comboBox5.SelectedItem.ToString(); //Access table(user selected)
+                string codesettable = comboBox5.SelectedItem.ToString(); //Access table(user selected)
 
                 // Brackets let column names containing spaces appear in the SQL select list.
-                string selectcolumn10 = "[" + textBox5.Text + "]";
-                string selectcolumn11 = "[" + textBox7.Text + "]";
-                string selectcolumn12 = "[" + textBox8.Text + "]";
-                string selectcolumn13 = "[" + textBox9.Text + "]";
+                string selectcolumn1 = "[" + textBox5.Text + "]";
+                string selectcolumn2 = "[" + textBox7.Text + "]";
+                string selectcolumn3 = "[" + textBox8.Text + "]";
+                string selectcolumn4 = "[" + textBox9.Text + "]";
 
                 // An empty box yields "[]", which is replaced by the literal 'NONE' so the query
                 // still returns four columns. For example, an empty textBox7 becomes "'NONE'".
-                if (selectcolumn11 == "[]") {
-                    selectcolumn11 = "'NONE'";
+                if (selectcolumn2 == "[]") {
+                    selectcolumn2 = "'NONE'";
                 }
-                if (selectcolumn12 == "[]") {
-                    selectcolumn12 = "'NONE'";
+                if (selectcolumn3 == "[]") {
+                    selectcolumn3 = "'NONE'";
                 }
-                if (selectcolumn13 == "[]") {
-                    selectcolumn13 = "'NONE'";
+                if (selectcolumn4 == "[]") {
+                    selectcolumn4 = "'NONE'";
                 }
                 // textBox10 holds a base name: "codes" gives the data file "codes.xml" and the
                 // config file "codesconfig.xml".
@@ -146,12 +144,11 @@ namespace UniversalMapper_05 {
                 string configpath = textBox10.Text + "config.xml";
 
                 AccessFiles exportxml = new AccessFiles();
-                DataSet exportxmldata = new DataSet();
-                exportxmldata = exportxml.StandardCodes(source, lclcodesetfile, selectcolumn10, selectcolumn11, selectcolumn12, selectcolumn13);
+                DataSet exportxmldata = exportxml.StandardCodes(source, codesettable, selectcolumn1, selectcolumn2, selectcolumn3, selectcolumn4);
 
                 // The DataSet table carries the Access table's name; renaming it to "Table" makes
                 // every row element <Table>, which matches the name CreateTable expects.
-                exportxmldata.Tables[lclcodesetfile].TableName = "Table";
+                exportxmldata.Tables[codesettable].TableName = "Table";
                 exportxmldata.WriteXml(xmlpath);
 
                 // A null encoding writes UTF-8.
@@ -164,12 +161,12 @@ namespace UniversalMapper_05 {
                 // or 'NONE'.
                 tr.WriteElementString("Datasource", "StandardDataSource");
                 tr.WriteElementString("server", source);
-                tr.WriteElementString("catalog", lclcodesetfile);
-                tr.WriteElementString("datatable", lclcodesetfile);
-                tr.WriteElementString("columnname1", selectcolumn10);
-                tr.WriteElementString("columnname2", selectcolumn11);
-                tr.WriteElementString("columnname3", selectcolumn12);
-                tr.WriteElementString("columnname4", selectcolumn13);
+                tr.WriteElementString("catalog", codesettable);
+                tr.WriteElementString("datatable", codesettable);
+                tr.WriteElementString("columnname1", selectcolumn1);
+                tr.WriteElementString("columnname2", selectcolumn2);
+                tr.WriteElementString("columnname3", selectcolumn3);
+                tr.WriteElementString("columnname4", selectcolumn4);
 
                 tr.WriteEndElement();
                 tr.Close();
