@@ -29,23 +29,22 @@ namespace UniversalMapper_05
 			listBox1.ItemsSource = null;
 			listBox2.ItemsSource = null;
 			string SetType = "";
-			// IsChecked is a bool?, and == true is already false for null.
-			if (radioButton1.IsChecked == true && radioButton1.IsChecked != null)
+			if (radioButton1.IsChecked == true)
 			{
 				SetType = "Views";
 			}
 			else
-			if (radioButton2.IsChecked == true && radioButton2.IsChecked != null)
+			if (radioButton2.IsChecked == true)
 			{
 				SetType = "Groups";
 			}
 			else
-			if (radioButton3.IsChecked == true && radioButton3.IsChecked != null)
+			if (radioButton3.IsChecked == true)
 			{
 				SetType = "ValueSets";
 			}
 			else
-			if (radioButton4.IsChecked == true && radioButton4.IsChecked != null)
+			if (radioButton4.IsChecked == true)
 			{
 				SetType = "CodeSets";
 			}
@@ -83,22 +82,22 @@ namespace UniversalMapper_05
 		private void LoadSets(object sender, RoutedEventArgs e)
 		{
 			string SetType = "";
-			if (radioButton1.IsChecked == true && radioButton1.IsChecked != null)
+			if (radioButton1.IsChecked == true)
 			{
 				SetType = "Views";
 			}
 			else
-			if (radioButton2.IsChecked == true && radioButton2.IsChecked != null)
+			if (radioButton2.IsChecked == true)
 			{
 				SetType = "Groups";
 			}
 			else
-			if (radioButton3.IsChecked == true && radioButton3.IsChecked != null)
+			if (radioButton3.IsChecked == true)
 			{
 				SetType = "ValueSets";
 			}
 			else
-			if (radioButton4.IsChecked == true && radioButton4.IsChecked != null)
+			if (radioButton4.IsChecked == true)
 			{
 				SetType = "CodeSets";
 			}
@@ -109,8 +108,6 @@ namespace UniversalMapper_05
 				if (ind > -1)
 				{
 					string res = listBox1.SelectedValue.ToString();
-					// After an earlier LoadSets tableValues holds no views, so oid is then empty.
-					string oid = System.Convert.ToString(tableValues[res]);
 					VadsData VD = new VadsData();
 					// tableNames is replaced, so the left list keeps its views and the right list is
 					// redrawn. tableValues is refilled in place, so afterwards it holds only the
@@ -141,22 +138,22 @@ namespace UniversalMapper_05
 				app.Sources.Vadsoid = oid;
 				// Stays empty if no radio button is checked.
 				app.Sources.GlblSetType = "";
-				if (radioButton1.IsChecked == true && radioButton1.IsChecked != null)
+				if (radioButton1.IsChecked == true)
 				{
 					app.Sources.GlblSetType = "VIEWS";
 				}
 				else
-				if (radioButton2.IsChecked == true && radioButton2.IsChecked != null)
+				if (radioButton2.IsChecked == true)
 				{
 					app.Sources.GlblSetType = "GROUPS";
 				}
 				else
-				if (radioButton3.IsChecked == true && radioButton3.IsChecked != null)
+				if (radioButton3.IsChecked == true)
 				{
 					app.Sources.GlblSetType = "VALUESETS";
 				}
 				else
-				if (radioButton4.IsChecked == true && radioButton4.IsChecked != null)
+				if (radioButton4.IsChecked == true)
 				{
 					app.Sources.GlblSetType = "CODESETS";
 				}
