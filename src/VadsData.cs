@@ -31,10 +31,10 @@ namespace UniversalMapper_05
                 // many entries.
                 for (int jk = 0; jk < vars.totalResults; jk++)
                 {
-                    ValueSet vlsj = vars.valueSet[jk];
-                    listNames.Add(vlsj.name);
+                    ValueSet valueSet = vars.valueSet[jk];
+                    listNames.Add(valueSet.name);
                     // Hashtable.Add throws if two items share a name, because the name is the key.
-                    listValues.Add(vlsj.name, vlsj.oid);
+                    listValues.Add(valueSet.name, valueSet.oid);
                 }
             }
 
@@ -46,9 +46,9 @@ namespace UniversalMapper_05
 
                 for (int loj = 0; loj < cdset.totalResults; loj++)
                 {
-                    CodeSystem csj = cdset.codeSystems[loj];
-                    listNames.Add(csj.name);
-                    listValues.Add(csj.name, csj.oid);
+                    CodeSystem codeSystem = cdset.codeSystems[loj];
+                    listNames.Add(codeSystem.name);
+                    listValues.Add(codeSystem.name, codeSystem.oid);
                 }
             }
 
@@ -61,9 +61,9 @@ namespace UniversalMapper_05
 
                 for (int kl = 0; kl < viewVars.totalResults; kl++)
                 {
-                    View viewkl = viewVars.views[kl];
-                    listNames.Add(viewkl.name);
-                    listValues.Add(viewkl.name, viewkl.id);
+                    View view = viewVars.views[kl];
+                    listNames.Add(view.name);
+                    listValues.Add(view.name, view.id);
                 }
             }
 
@@ -100,17 +100,17 @@ namespace UniversalMapper_05
                 int viewver = 0;
 
                 // Version number 0 is requested, and only the first returned view version is used.
-                ViewVersionResultDto viewvsnrs = vocabService.getViewVersionByViewNameAndVersionNumber(viewgpName, viewver);
-                ViewVersion viewvsn = viewvsnrs.viewVersions[0];
-                viewid = viewvsn.id;
-                ValueSetVersionResultDto vsdtvsnrs = vocabService.getValueSetVersionsByViewVersionId(viewid);
+                ViewVersionResultDto viewVersions = vocabService.getViewVersionByViewNameAndVersionNumber(viewgpName, viewver);
+                ViewVersion viewVersion = viewVersions.viewVersions[0];
+                viewid = viewVersion.id;
+                ValueSetVersionResultDto valueSetVersions = vocabService.getValueSetVersionsByViewVersionId(viewid);
 
                 listValues.Clear();
                 listNames.Clear();
 
-                for (int kl = 0; kl < vsdtvsnrs.totalResults; kl++)
+                for (int kl = 0; kl < valueSetVersions.totalResults; kl++)
                 {
-                    ValueSetVersion vsn = vsdtvsnrs.valueSetVersions[kl];
+                    ValueSetVersion vsn = valueSetVersions.valueSetVersions[kl];
                     vsOid = vsn.valueSetOid;
 
                     // Each value set is fetched separately by OID to get its display name, so this
@@ -133,11 +133,11 @@ namespace UniversalMapper_05
 
                 for (int kl = 0; kl < gpdt.totalResults; kl++)
                 {
-                    ValueSet gp = gpdt.valueSet[kl];
+                    ValueSet valueSet = gpdt.valueSet[kl];
 
-                    listNames.Add(gp.name);
+                    listNames.Add(valueSet.name);
 
-                    listValues.Add(gp.name, gp.oid);
+                    listValues.Add(valueSet.name, valueSet.oid);
                 }
 
             }
@@ -190,14 +190,14 @@ namespace UniversalMapper_05
                     for (int uj = 0; uj < totalResults; uj++)
                     {
                         string cpd = data.valueSetConcepts[uj].cdcPreferredDesignation;
-                        string clmOut = data.valueSetConcepts[uj].conceptCode;
+                        string conceptcd = data.valueSetConcepts[uj].conceptCode;
 
                         // When two concepts share a preferred designation, only the first code is
                         // kept.
                         if (!termValues.ContainsKey(cpd))
                         {
                             terms.Add(cpd);
-                            termValues.Add(cpd, clmOut);
+                            termValues.Add(cpd, conceptcd);
                         }
                     }
                 }
