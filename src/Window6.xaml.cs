@@ -26,13 +26,11 @@ namespace UniversalMapper_05
             Nullable<bool> result = dlg.ShowDialog();
 
             /* Process open file dialog box results */
-            string accessFilename;
             // On cancel the text box keeps its previous path.
             if (result == true)
             {
                 /* Open document */
-                accessFilename = dlg.FileName;
-                textBox1.Text = accessFilename;
+                textBox1.Text = dlg.FileName;
             }
         }
 
@@ -47,12 +45,10 @@ namespace UniversalMapper_05
             Nullable<bool> result = dlg.ShowDialog();
 
             /* Process open file dialog box results */
-            string accessFilename;
             if (result == true)
             {
                 /* Open document */
-                accessFilename = dlg.FileName;
-                textBox2.Text = accessFilename;
+                textBox2.Text = dlg.FileName;
             }
         }
 
